@@ -106,10 +106,9 @@ namespace SydaTia.Game
                 case EventID.OnAchievementDone:
                     if (args != null)
                     {
-                        // The event's first argument must be an int. It maps to the list position
-                        // one lower, so an index of 3 unlocks m_ItemCtrs[2].
-                        int index = (int)args[0];
-						m_ItemCtrs[index - 1].CheckUnlock(true);
+                        // The event's first argument is the finished AchievementData; item i shows id i.
+                        var data = (AchievementMgr.AchievementData)args[0];
+						m_ItemCtrs[data.id].CheckUnlock(true);
                     }
                     break;
             }

@@ -5,7 +5,8 @@ using UnityEngine;
 namespace SydaTia.Game
 {
     /// <summary>
-    /// Runs the timed critical boost. The start time is stored in PlayerPrefs so that a running
+    /// Runs the timed critical boost (90 s); BoostSpeedMgr and BoostValueMgr are the same with their
+    /// own length, keys and events. The start time is stored in PlayerPrefs so that a running
     /// boost resumes after a restart.
     /// </summary>
     public class BoostCriticMgr : TSingleton<BoostCriticMgr>, ITimeObserver
@@ -16,12 +17,28 @@ namespace SydaTia.Game
 
         private int m_LeftTime;
 
-        private string m_BoostStartTimeKey = "BoostCriticStartTimeKey";
-        private string m_BoostMaxTimeKey = "BoostCriticMaxTimeKey";
+        private string m_BoostStartTimeKey;
+        private string m_BoostMaxTimeKey;
+        private EventID m_StartEvent;
+        private EventID m_EndEvent;
 
         private DateTime m_BoostStartTime;
 
         private bool m_IsBoosting;
+
+        public BoostCriticMgr() : this(90, "BoostCriticStartTimeKey", "BoostCriticMaxTimeKey",
+            EventID.OnBoostCriticStart, EventID.OnBoostCriticEnd)
+        {
+        }
+
+        protected BoostCriticMgr(int initMaxTime, string startTimeKey, string maxTimeKey, EventID startEvent, EventID endEvent)
+        {
+            m_BoostInitMaxTime = initMaxTime;
+            m_BoostStartTimeKey = startTimeKey;
+            m_BoostMaxTimeKey = maxTimeKey;
+            m_StartEvent = startEvent;
+            m_EndEvent = endEvent;
+        }
 
         public bool IsBoosting
         {
@@ -38,8 +55,7 @@ namespace SydaTia.Game
 
         public void Init()
         {
-            // Overrides the field defaults, so the boost lasts 90 s, not 120.
-            m_BoostInitMaxTime = 90;
+            // The boost lasts the constructor's time (90 s here), not the field default of 120.
             m_BoostTime = m_BoostInitMaxTime;
             string startTimeStr = PlayerPrefs.GetString(m_BoostStartTimeKey, "");
             if (startTimeStr != "")
@@ -49,9 +65,9 @@ namespace SydaTia.Game
                 m_BoostStartTime = DateTime.Parse(startTimeStr);
                 int offlineSeconds = (int)(DateTime.Now - m_BoostStartTime).TotalSeconds;
                 Log.i("init left time is: " + m_LeftTime);
-                // Example: a boost started 30 s before launch resumes with 60 s left and a tick
-                // count of 30. A start time in the future, or one 90 s or more in the past, clears
-                // the keys instead.
+                // Example (90 s boost): a boost started 30 s before launch resumes with 60 s left
+                // and a tick count of 30. A start time in the future, or one 90 s or more in the
+                // past, clears the keys instead.
                 if (offlineSeconds > 0 && offlineSeconds < m_BoostTime)
                 {
                     m_LeftTime = m_BoostTime - offlineSeconds;
@@ -88,7 +104,7 @@ namespace SydaTia.Game
         {
             TSingleton<TimeUpdateMgr>.S.AddObserver(this);
             m_IsBoosting = true;
-            TSingleton<EventSystem>.S.Send(EventID.OnBoostCriticStart);
+            TSingleton<EventSystem>.S.Send(m_StartEvent);
         }
 
         public void OnBoostEnd()
@@ -98,7 +114,7 @@ namespace SydaTia.Game
             m_CurTickCount = 0;
             PlayerPrefs.SetString(m_BoostStartTimeKey, "");
             PlayerPrefs.SetString(m_BoostMaxTimeKey, "");
-            TSingleton<EventSystem>.S.Send(EventID.OnBoostCriticEnd);
+            TSingleton<EventSystem>.S.Send(m_EndEvent);
         }
 
         public int GetLeftTime()

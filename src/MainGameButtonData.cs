@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 
 namespace SydaTia.Game
@@ -42,6 +43,25 @@ namespace SydaTia.Game
         public virtual float GetBigUpgradeProgress()
         {
             return 0;
+        }
+
+        /// <summary>
+        /// Fraction from the last milestone below m_Level to the next at or above it (scanned up to
+        /// 1500, else fallback), as the siblings' GetBigUpgradeProgress computes it.
+        /// </summary>
+        protected float GetMilestoneProgress(Func<int, bool> isBigUpdate, int fallback)
+        {
+            int lastLevel = 1;
+            int nextLevel = fallback;
+            for (int i = m_Level - 1; i > 1; i--)
+            {
+                if (isBigUpdate(i)) { lastLevel = i; break; }
+            }
+            for (int i = m_Level; i <= 1500; i++)
+            {
+                if (isBigUpdate(i)) { nextLevel = i; break; }
+            }
+            return (float)(m_Level - lastLevel) / (float)(nextLevel - lastLevel);
         }
     }
 }
