@@ -29,7 +29,7 @@ namespace SydaTia.Game
 			float fromX = type == FlyBoxType.L2R ? -edgeX : edgeX;
 			Vector3 pos = transform.localPosition;
 			transform.localPosition = new Vector3(fromX, pos.y, pos.z);
-			transform.DOLocalMove(new Vector3(-fromX, pos.y, pos.z), 5f).OnComplete(Gone);
+			transform.DOLocalMove(new Vector3(-fromX, pos.y, pos.z), 5f).SetEase(Ease.Linear).OnComplete(Gone);
 		}
 
 		private void Gone()

@@ -11,16 +11,19 @@ namespace SydaTia.Game
 	/// </summary>
 	public class GameDataMgr : TSingleton<GameDataMgr>
 	{
+		// The three classes are not [Serializable], so each is kept as its own JSON text (as Unity's
+		// JsonUtility allows for a top-level object).
 		[Serializable]
 		public class SaveData
 		{
-			public PlayerInfoData playerInfoData;
-			public ShopData shopData;
-			public StaticsData staticsData;
+			public string playerInfoData;
+			public string shopData;
+			public string staticsData;
 		}
 
-		private SaveData m_Data;
-
+		private PlayerInfoData m_PlayerInfoData;
+		private ShopData m_ShopData;
+		private StaticsData m_StaticsData;
 		private string m_Path;
 
 		public void Init()
@@ -28,47 +31,57 @@ namespace SydaTia.Game
 			m_Path = Path.Combine(Application.persistentDataPath, "gamedata.json");
 			if (File.Exists(m_Path))
 			{
-				m_Data = JsonUtility.FromJson<SaveData>(File.ReadAllText(m_Path));
+				SaveData save = JsonUtility.FromJson<SaveData>(File.ReadAllText(m_Path));
+				m_PlayerInfoData = JsonUtility.FromJson<PlayerInfoData>(save.playerInfoData);
+				m_ShopData = JsonUtility.FromJson<ShopData>(save.shopData);
+				m_StaticsData = JsonUtility.FromJson<StaticsData>(save.staticsData);
 			}
 			else
 			{
-				m_Data = new SaveData { playerInfoData = new PlayerInfoData(), shopData = new ShopData(), staticsData = new StaticsData() };
-				m_Data.playerInfoData.SetDefaultValue();
-				m_Data.shopData.SetDefaultValue();
-				m_Data.staticsData.SetDefaultValue();
+				m_PlayerInfoData = new PlayerInfoData();
+				m_ShopData = new ShopData();
+				m_StaticsData = new StaticsData();
+				m_PlayerInfoData.SetDefaultValue();
+				m_ShopData.SetDefaultValue();
+				m_StaticsData.SetDefaultValue();
 			}
-			m_Data.playerInfoData.Init();
-			m_Data.shopData.Init();
-			m_Data.staticsData.Init();
+			m_PlayerInfoData.Init();
+			m_ShopData.Init();
+			m_StaticsData.Init();
 			TSingleton<TimeUpdateMgr>.S.AddObserver(new RepeatTimeObserver(3, Save));
 		}
 
 		public PlayerInfoData GetPlayerInfoData()
 		{
-			return m_Data.playerInfoData;
+			return m_PlayerInfoData;
 		}
 
 		public ShopData GetShopData()
 		{
-			return m_Data.shopData;
+			return m_ShopData;
 		}
 
 		public StaticsData GetStaticsData()
 		{
-			return m_Data.staticsData;
+			return m_StaticsData;
 		}
 
 		public void Save()
 		{
-			if (m_Data == null || !(m_Data.playerInfoData.IsDataDirty() || m_Data.shopData.IsDataDirty() || m_Data.staticsData.IsDataDirty()))
+			if (m_PlayerInfoData == null || !(m_PlayerInfoData.IsDataDirty() || m_ShopData.IsDataDirty() || m_StaticsData.IsDataDirty()))
 			{
 				return;
 			}
 			Directory.CreateDirectory(Application.persistentDataPath);
-			File.WriteAllText(m_Path, JsonUtility.ToJson(m_Data));
-			m_Data.playerInfoData.ResetDataDirty();
-			m_Data.shopData.ResetDataDirty();
-			m_Data.staticsData.ResetDataDirty();
+			File.WriteAllText(m_Path, JsonUtility.ToJson(new SaveData
+			{
+				playerInfoData = JsonUtility.ToJson(m_PlayerInfoData),
+				shopData = JsonUtility.ToJson(m_ShopData),
+				staticsData = JsonUtility.ToJson(m_StaticsData),
+			}));
+			m_PlayerInfoData.ResetDataDirty();
+			m_ShopData.ResetDataDirty();
+			m_StaticsData.ResetDataDirty();
 		}
 	}
 }

@@ -20,6 +20,8 @@ namespace SydaTia.Game
         private float m_BottomY = -0.5f;
         // 0 idle, 1 going down, 2 going up
         private int m_State;
+        // Set when the food is finished, until the next food is under the knife.
+        private bool m_IsFoodDone;
         private float m_Time;
 
         public KnifeController(KnifeView view)
@@ -115,7 +117,13 @@ namespace SydaTia.Game
             ShatterTool tool = FindTarget();
             if (tool == null)
             {
-                // Nothing left under the knife: the food is done.
+                // Nothing left under the knife: the food is done. Strokes while the next food
+                // slides in cut nothing.
+                if (m_IsFoodDone)
+                {
+                    return;
+                }
+                m_IsFoodDone = true;
                 TSingleton<AchievementMgr>.S.OnFoodCutted();
                 TSingleton<EventSystem>.S.Send(EventID.OnCutNextObj);
                 SetKnifePosZ(m_StartPosZ);
@@ -124,6 +132,7 @@ namespace SydaTia.Game
 
             // The pieces are clones beside the original; the one behind the knife leaves with
             // the food's other pieces and is never hit again.
+            m_IsFoodDone = false;
             float knifeZ = GetKnifePosZ();
             Transform parent = tool.transform.parent;
             tool.Split(new Plane[] { new Plane(Vector3.forward, new Vector3(0, 0, knifeZ)) });

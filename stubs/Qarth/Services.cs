@@ -174,13 +174,9 @@ namespace Qarth
 
 		public InputMgr()
 		{
-			EasyTouch.On_TouchStart += OnTouchStart;
-			EasyTouch.On_TouchUp += OnTouchUp;
-			Player.Resetting += () =>
-			{
-				EasyTouch.On_TouchStart -= OnTouchStart;
-				EasyTouch.On_TouchUp -= OnTouchUp;
-			};
+			EasyTouch.On_TouchStart += g => Each(o => o.On_TouchStart(g));
+			EasyTouch.On_TouchDown += g => Each(o => o.On_TouchDown(g));
+			EasyTouch.On_TouchUp += g => Each(o => o.On_TouchUp(g));
 		}
 
 		public void AddTouchObserver(IInputObserver observer)
@@ -191,19 +187,11 @@ namespace Qarth
 			}
 		}
 
-		private void OnTouchStart(Gesture gesture)
+		private void Each(Action<IInputObserver> action)
 		{
 			foreach (var o in m_Observers.ToArray())
 			{
-				o.On_TouchStart(gesture);
-			}
-		}
-
-		private void OnTouchUp(Gesture gesture)
-		{
-			foreach (var o in m_Observers.ToArray())
-			{
-				o.On_TouchUp(gesture);
+				action(o);
 			}
 		}
 	}

@@ -18,6 +18,7 @@ namespace UnityEngine
 		public static void Run(TextReader input)
 		{
 			string line;
+			Frame();
 			while ((line = input.ReadLine()) != null)
 				if (!Execute(line)) return;
 			Quit();
