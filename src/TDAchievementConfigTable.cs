@@ -24,6 +24,8 @@ namespace SydaTia.Game
 					finishValue = r[3],
 					description = TDLanguageTable.Get(r[4]),
 					globalFinish = r[5],
+					// A skill level achievement stays done once reached (AchievementMgr.OnUpgradeSkill's mark).
+					isDone = r[1] == "PropertyLevel" && UnityEngine.PlayerPrefs.GetInt(r[2] + r[2]) == 1,
 				});
 			}
 			return list;
