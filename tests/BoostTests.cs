@@ -22,7 +22,7 @@ public class BoostTests
 		Assert.Equal(6, cuts);
 		Assert.Null(Game.Find(SpeedBtn));
 		Game.Do("wait 2");
-		Assert.Equal("00:58", Game.Text(SpeedTime + "/GameObject"));
+		Assert.Equal("00:58", Game.Text(SpeedTime + "/Text"));
 		Assert.Equal(TDLanguageTable.Get("effect_active_knifespeed_title"), Game.Text("ConfirmPanel/m_TitleText"));
 		Assert.Equal(0, Stats.useSpeedBoostTime);
 		Game.Do("click ConfirmPanel/m_CloseBtn", "wait 1");
