@@ -5,7 +5,7 @@ using Xunit;
 
 public class AchievementTests
 {
-	const string Items = "AchievementPanel/m_ItemRoot/";
+	const string Items = "AchievementPanel/m_ItemRoot/", Detail = "AchievementPanel/m_ItemContentRoot/";
 
 	static AchievementMgr Mgr => TSingleton<AchievementMgr>.S;
 	static AchievementMgr.AchievementData Get(int id) => Mgr.GetAchievementData(id);
@@ -20,22 +20,22 @@ public class AchievementTests
 		Assert.Equal(41, Game.Find("AchievementPanel/m_ItemRoot").GetComponentsInChildren<AchievementItem>().Length);
 		Assert.Null(Game.Find(Items + "Item24/m_LockObj"));
 		Assert.NotNull(Game.Find(Items + "Item1/m_LockObj"));
-		Assert.Equal("1/40", Game.Text("AchievementPanel/m_AllProgressText"));
+		Assert.Equal("1/40", Game.Text("AchievementPanel/m_AllProgressRoot/m_AllProgressText"));
 
 		for (int i = 0; i < 10; i++) Game.Do("tap", "wait 0.1");
 		Assert.Null(Game.Find(Items + "Item1/m_LockObj"));
 		Assert.Equal("Earn 1K coins", Game.Text("AchievementToastPanel/m_DescribeText"));
 		Game.Do("click " + Items + "Item24");
-		Assert.Equal("Earn 1K coins", Game.Text("AchievementPanel/m_DescribeText"));
-		Assert.Equal("1K/1K", Game.Text("AchievementPanel/m_ProgressText"));
-		Assert.Equal("73.2% of players did this", Game.Text("AchievementPanel/m_GlobalText"));
+		Assert.Equal("Earn 1K coins", Game.Text(Detail + "m_DescribeText"));
+		Assert.Equal("1K/1K", Game.Text(Detail + "m_ProgressRoot/m_ProgressText"));
+		Assert.Equal("73.2% of players did this", Game.Text(Detail + "m_GlobalText"));
 		Assert.NotNull(Game.Find(Items + "Item24/m_SelectedObj"));
 		Game.Do("click " + Items + "Item2");
-		Assert.Equal("10/100", Game.Text("AchievementPanel/m_ProgressText"));
-		Assert.Equal("", Game.Text("AchievementPanel/m_GlobalText"));
+		Assert.Equal("10/100", Game.Text(Detail + "m_ProgressRoot/m_ProgressText"));
+		Assert.Equal("", Game.Text(Detail + "m_GlobalText"));
 		Assert.Null(Game.Find(Items + "Item24/m_SelectedObj"));
 		Game.Do("click " + Items + "Item0");
-		Assert.Equal("2/40", Game.Text("AchievementPanel/m_AllProgressText"));
+		Assert.Equal("2/40", Game.Text("AchievementPanel/m_AllProgressRoot/m_AllProgressText"));
 		Assert.Equal(Vector3.one, Game.Find("AchievementPanel/m_AllProgressRoot").transform.localScale);
 
 		Game.Do("wait 1.5");

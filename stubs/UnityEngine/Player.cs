@@ -104,6 +104,7 @@ namespace UnityEngine
 		{
 			var sb = new StringBuilder(new string(' ', depth * 2)).Append(go.name);
 			if (!go.activeInHierarchy) sb.Append(" (inactive)");
+			if (go.transform.localScale == Vector3.zero) sb.Append(" (scale 0)");
 			foreach (var c in go.m_Components) sb.Append(c.Describe());
 			Console.WriteLine(sb);
 			foreach (var t in go.transform.m_Children)
