@@ -52,7 +52,8 @@ namespace UnityEngine
 		{
 			this.name = name;
 			Scene.s_Objects.Add(this);
-			Add(components.Contains(typeof(RectTransform)) ? new RectTransform() : new Transform());
+			// Every transform is a RectTransform, so a UI object's is one whatever its components.
+			Add(new RectTransform());
 			foreach (var t in components) AddComponent(t);
 		}
 		public Transform transform => (Transform)m_Components[0];
@@ -76,10 +77,8 @@ namespace UnityEngine
 		public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 		public Component AddComponent(Type type)
 		{
-			if (type == typeof(RectTransform)) Scene.MakeRect(this);
 			if (typeof(Transform).IsAssignableFrom(type)) return transform;
 			var c = Add((Component)Activator.CreateInstance(type, true));
-			if (c is EventSystems.UIBehaviour || c is Canvas) Scene.MakeRect(this);
 			if (c is MonoBehaviour b) Scene.Wake(b, activeInHierarchy && InScene);
 			return c;
 		}

@@ -25,15 +25,6 @@ namespace UnityEngine
 				try
 				{
 					var go = Node(JsonDocument.Parse(File.ReadAllText(f + ".json")).RootElement, null, Path.GetFileName(path));
-					var all = go.GetComponentsInChildren<Transform>(true);
-					if (all.Any(t => t.GetComponent<EventSystems.UIBehaviour>() != null || t.GetComponent<Canvas>() != null))
-					{
-						foreach (var t in all) Scene.MakeRect(t.gameObject);
-						// Fields that held a replaced Transform now point at its RectTransform.
-						foreach (var c in go.GetComponentsInChildren<Component>(true))
-							foreach (var fi in Scene.Fields(c.GetType()))
-								if (fi.GetValue(c) is Transform tr && tr.m_Dead) fi.SetValue(c, tr.gameObject.transform);
-					}
 					o = go;
 				}
 				finally { Scene.s_Loading--; }

@@ -82,18 +82,6 @@ namespace UnityEngine
 			return l;
 		}
 
-		// Unity's Transform becomes a RectTransform when a UI component arrives.
-		internal static void MakeRect(GameObject go)
-		{
-			var old = go.transform;
-			if (old is RectTransform) return;
-			var r = new RectTransform { m_GameObject = go, localPosition = old.localPosition, localRotation = old.localRotation, localScale = old.localScale, m_Parent = old.m_Parent, m_Children = old.m_Children };
-			if (!(old.m_Parent is null)) old.m_Parent.m_Children[old.m_Parent.m_Children.IndexOf(old)] = r;
-			foreach (var c in r.m_Children) c.m_Parent = r;
-			go.m_Components[0] = r;
-			old.m_Dead = true;
-		}
-
 		// Instantiate: clones the hierarchy, then copies serialized fields, pointing references inside it at the clones.
 		internal static Object Clone(Object original, Transform parent, bool worldPositionStays)
 		{
@@ -112,7 +100,7 @@ namespace UnityEngine
 		}
 		static GameObject CloneTree(GameObject src, Dictionary<object, object> map)
 		{
-			var go = new GameObject(src.name, src.transform is RectTransform ? new[] { typeof(RectTransform) } : Type.EmptyTypes) { m_Active = src.m_Active };
+			var go = new GameObject(src.name) { m_Active = src.m_Active };
 			map[src] = go;
 			map[src.transform] = go.transform;
 			foreach (var c in src.m_Components.Skip(1)) map[c] = go.Add((Component)Activator.CreateInstance(c.GetType(), true));
