@@ -9,7 +9,7 @@ namespace DG.Tweening
 
 	public enum LoopType { Restart, Yoyo }
 
-	public enum Ease { Linear, InQuad, OutQuad, OutCirc }
+	public enum Ease { Linear, OutQuad, OutCirc }
 
 	public enum RotateMode { Fast, FastBeyond360 }
 
@@ -49,7 +49,6 @@ namespace DG.Tweening
 			}
 			switch (m_Ease)
 			{
-				case Ease.InQuad: t = t * t; break;
 				case Ease.OutQuad: t = t * (2 - t); break;
 				case Ease.OutCirc: t = (float)Math.Sqrt(1 - (t - 1) * (t - 1)); break;
 			}
@@ -73,18 +72,15 @@ namespace DG.Tweening
 	{
 		private readonly Func<Vector3> m_Get;
 		private readonly Action<Vector3> m_Set;
-		private readonly Vector3 m_Mask;
 		private Vector3 m_From, m_To;
 
-		// Only the axes in mask are tweened; the others keep their current values.
-		internal Tweener(UnityEngine.Object target, Func<Vector3> get, Action<Vector3> set, Vector3 to, float duration, Vector3 mask)
+		internal Tweener(UnityEngine.Object target, Func<Vector3> get, Action<Vector3> set, Vector3 to, float duration)
 		{
 			m_Target = target;
 			m_Get = get;
 			m_Set = set;
 			m_To = to;
 			m_Duration = duration;
-			m_Mask = mask;
 			DOTween.Add(this);
 		}
 
@@ -97,11 +93,7 @@ namespace DG.Tweening
 			}
 		}
 
-		internal override void Apply(float t)
-		{
-			Vector3 v = m_From + (m_To - m_From) * t;
-			m_Set(Vector3.Scale(v, m_Mask) + Vector3.Scale(m_Get(), Vector3.one - m_Mask));
-		}
+		internal override void Apply(float t) => m_Set(m_From + (m_To - m_From) * t);
 	}
 
 	public class Sequence : Tween
@@ -220,30 +212,24 @@ namespace DG.Tweening
 
 	public static class ShortcutExtensions
 	{
-		private static Tweener Move(Transform t, Vector3 to, float duration, Vector3 mask) =>
-			new Tweener(t, () => t.position, v => t.position = v, to, duration, mask);
+		public static Tweener DOMove(this Transform t, Vector3 to, float duration, bool snapping = false) =>
+			new Tweener(t, () => t.position, v => t.position = v, to, duration);
 
-		private static Tweener LocalMove(Transform t, Vector3 to, float duration, Vector3 mask) =>
-			new Tweener(t, () => t.localPosition, v => t.localPosition = v, to, duration, mask);
+		// Only x is tweened; y and z keep their current values.
+		public static Tweener DOMoveX(this Transform t, float to, float duration, bool snapping = false) =>
+			new Tweener(t, () => t.position, v => t.position = new Vector3(v.x, t.position.y, t.position.z), Vector3.right * to, duration);
 
-		public static Tweener DOMove(this Transform t, Vector3 to, float duration, bool snapping = false) => Move(t, to, duration, Vector3.one);
-		public static Tweener DOMoveX(this Transform t, float to, float duration, bool snapping = false) => Move(t, Vector3.right * to, duration, Vector3.right);
-		public static Tweener DOMoveY(this Transform t, float to, float duration, bool snapping = false) => Move(t, Vector3.up * to, duration, Vector3.up);
-		public static Tweener DOMoveZ(this Transform t, float to, float duration, bool snapping = false) => Move(t, Vector3.forward * to, duration, Vector3.forward);
-		public static Tweener DOLocalMove(this Transform t, Vector3 to, float duration, bool snapping = false) => LocalMove(t, to, duration, Vector3.one);
-		public static Tweener DOLocalMoveY(this Transform t, float to, float duration, bool snapping = false) => LocalMove(t, Vector3.up * to, duration, Vector3.up);
+		public static Tweener DOLocalMove(this Transform t, Vector3 to, float duration, bool snapping = false) =>
+			new Tweener(t, () => t.localPosition, v => t.localPosition = v, to, duration);
 
 		public static Tweener DOScale(this Transform t, Vector3 to, float duration) =>
-			new Tweener(t, () => t.localScale, v => t.localScale = v, to, duration, Vector3.one);
+			new Tweener(t, () => t.localScale, v => t.localScale = v, to, duration);
 
 		public static Tweener DOScale(this Transform t, float to, float duration) => t.DOScale(Vector3.one * to, duration);
 
 		// The Euler angles are interpolated as numbers, so FastBeyond360 keeps every full turn.
 		public static Tweener DORotate(this Transform t, Vector3 to, float duration, RotateMode mode = RotateMode.Fast) =>
-			new Tweener(t, () => t.eulerAngles, v => t.eulerAngles = v, to, duration, Vector3.one);
-
-		public static Tweener DOAnchorPosX(this RectTransform t, float to, float duration, bool snapping = false) =>
-			new Tweener(t, () => t.anchoredPosition, v => t.anchoredPosition = v, Vector3.right * to, duration, Vector3.right);
+			new Tweener(t, () => t.eulerAngles, v => t.eulerAngles = v, to, duration);
 
 		public static int DOKill(this Component target, bool complete = false) => DOTween.s_Tweens.RemoveAll(t => (object)t.m_Target == target);
 	}

@@ -13,15 +13,14 @@ namespace HedgehogTeam.EasyTouch
 	public static class EasyTouch
 	{
 		public delegate void TouchHandler(Gesture gesture);
-		public static event TouchHandler On_TouchStart, On_TouchDown, On_TouchUp;
+		public static event TouchHandler On_TouchStart, On_TouchUp;
 
 		internal static void Tap(Vector2 position)
 		{
 			var g = new Gesture { position = position, startPosition = position };
 			On_TouchStart?.Invoke(g);
-			On_TouchDown?.Invoke(g);
 			On_TouchUp?.Invoke(g);
 		}
-		internal static void Clear() => On_TouchStart = On_TouchDown = On_TouchUp = null;
+		internal static void Clear() => On_TouchStart = On_TouchUp = null;
 	}
 }

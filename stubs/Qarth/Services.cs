@@ -92,7 +92,6 @@ namespace Qarth
 	{
 		public void SendFeedbackMail(string from, string to, string content)
 		{
-			Directory.CreateDirectory(Application.persistentDataPath);
 			File.AppendAllText(Path.Combine(Application.persistentDataPath, "outbox.txt"), "from " + from + " to " + to + ": " + content + "\n");
 			Console.WriteLine("mail sent");
 		}
@@ -175,7 +174,6 @@ namespace Qarth
 		public InputMgr()
 		{
 			EasyTouch.On_TouchStart += g => Each(o => o.On_TouchStart(g));
-			EasyTouch.On_TouchDown += g => Each(o => o.On_TouchDown(g));
 			EasyTouch.On_TouchUp += g => Each(o => o.On_TouchUp(g));
 		}
 

@@ -65,7 +65,7 @@ namespace Qarth
 	public class AbstractPanel : MonoBehaviour
 	{
 		private GameObject m_Mask;
-		private List<KeyValuePair<object, EventSystem.OnEvent>> m_Events;
+		private readonly List<(object key, EventSystem.OnEvent fun)> m_Events = new List<(object, EventSystem.OnEvent)>();
 
 		internal void Open(bool init, object[] args)
 		{
@@ -102,7 +102,7 @@ namespace Qarth
 		protected void RegisterEvent(object key, EventSystem.OnEvent fun)
 		{
 			TSingleton<EventSystem>.S.Register(key, fun);
-			(m_Events ?? (m_Events = new List<KeyValuePair<object, EventSystem.OnEvent>>())).Add(new KeyValuePair<object, EventSystem.OnEvent>(key, fun));
+			m_Events.Add((key, fun));
 		}
 
 		protected void CloseSelfPanel()
@@ -112,11 +112,8 @@ namespace Qarth
 			{
 				m_Mask.SetActive(false);
 			}
-			if (m_Events != null)
-			{
-				m_Events.ForEach(e => TSingleton<EventSystem>.S.UnRegister(e.Key, e.Value));
-				m_Events = null;
-			}
+			m_Events.ForEach(e => TSingleton<EventSystem>.S.UnRegister(e.key, e.fun));
+			m_Events.Clear();
 			gameObject.SetActive(false);
 		}
 	}

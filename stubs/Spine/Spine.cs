@@ -27,23 +27,18 @@ namespace Spine
 		public TrackEntry SetAnimation(int trackIndex, string animationName, bool loop)
 		{
 			var entry = m_Tracks[trackIndex] = new TrackEntry();
-			m_Host.StartCoroutine(Play(trackIndex, entry, loop));
+			m_Host.StartCoroutine(Play(trackIndex, entry));
 			return entry;
 		}
 
-		// Complete fires at the end of each play, unless another animation replaced this one on its track.
-		private IEnumerator Play(int trackIndex, TrackEntry entry, bool loop)
+		// Complete fires once, after 1 s, unless another animation replaced this one on its track.
+		private IEnumerator Play(int trackIndex, TrackEntry entry)
 		{
-			do
+			yield return new WaitForSeconds(1f);
+			if (m_Tracks[trackIndex] == entry)
 			{
-				yield return new WaitForSeconds(1f);
-				if (m_Tracks[trackIndex] != entry)
-				{
-					yield break;
-				}
 				entry.OnComplete();
 			}
-			while (loop);
 		}
 	}
 }

@@ -1,7 +1,6 @@
 // Stand-in for UnityEngine (Unity engine) services: Time, Input, Screen, Application, Camera, Physics, colliders, Rigidbody, Debug, Gizmos, Sprite, TextAsset, PlayerPrefs
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -12,12 +11,9 @@ namespace UnityEngine
 	public static class Time
 	{
 		internal const float Step = 1f / 30;
-		static readonly Stopwatch s_Clock = Stopwatch.StartNew();
 		public static int frameCount { get; internal set; }
 		public static float time => frameCount * Step;
 		public static float deltaTime => Step;
-		public static float fixedDeltaTime => Step;
-		public static float realtimeSinceStartup => (float)s_Clock.Elapsed.TotalSeconds;
 	}
 
 	public enum KeyCode
@@ -30,7 +26,7 @@ namespace UnityEngine
 	// A key given by the host's `key K` is down during the next frame.
 	public static class Input
 	{
-		internal static HashSet<KeyCode> s_Next = new HashSet<KeyCode>(), s_Down = new HashSet<KeyCode>();
+		internal static readonly HashSet<KeyCode> s_Down = new HashSet<KeyCode>();
 		public static bool GetKeyDown(KeyCode key) => s_Down.Contains(key);
 	}
 
@@ -39,7 +35,6 @@ namespace UnityEngine
 		public static int width => 720;
 		public static int height => 1280;
 	}
-
 
 	public static class Application
 	{
@@ -73,7 +68,6 @@ namespace UnityEngine
 			}
 		}
 		public Vector3 ScreenToWorldPoint(Vector3 p) => new Vector3(p.x, p.y, transform.position.z + p.z);
-		public Vector3 WorldToScreenPoint(Vector3 p) => new Vector3(p.x, p.y, p.z - transform.position.z);
 		public Ray ScreenPointToRay(Vector3 p) => new Ray(ScreenToWorldPoint(new Vector3(p.x, p.y, 0)), Vector3.forward);
 	}
 
@@ -82,7 +76,6 @@ namespace UnityEngine
 		public Collider collider { get; internal set; }
 		public Vector3 point { get; internal set; }
 		public float distance { get; internal set; }
-		public Transform transform => collider?.transform;
 	}
 
 	// Rays against the enabled colliders of active scene objects.
@@ -98,15 +91,12 @@ namespace UnityEngine
 						hits.Add(new RaycastHit { collider = c, distance = d, point = ray.GetPoint(d) });
 			return hits.OrderBy(h => h.distance).ToArray();
 		}
-		public static RaycastHit[] RaycastAll(Ray ray, float maxDistance = Mathf.Infinity) => RaycastAll(ray.origin, ray.direction, maxDistance);
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float maxDistance = Mathf.Infinity)
+		public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance = Mathf.Infinity)
 		{
-			var hits = RaycastAll(origin, direction, maxDistance);
+			var hits = RaycastAll(ray.origin, ray.direction, maxDistance);
 			hit = hits.FirstOrDefault();
 			return hits.Length > 0;
 		}
-		public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance = Mathf.Infinity) => Raycast(ray.origin, ray.direction, out hit, maxDistance);
-		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = Mathf.Infinity) => Raycast(origin, direction, out _, maxDistance);
 	}
 
 	public class Collider : Behaviour
@@ -125,12 +115,11 @@ namespace UnityEngine
 		}
 	}
 
-	// No simulation: forces only change the recorded velocity.
+	// No simulation: forces have no effect.
 	public class Rigidbody : Component
 	{
-		public bool isKinematic, useGravity = true;
-		public Vector3 velocity;
-		public void AddForce(Vector3 force) => velocity += force * Time.fixedDeltaTime;
+		public bool isKinematic;
+		public void AddForce(Vector3 force) { }
 	}
 
 	public static class Debug
@@ -145,10 +134,7 @@ namespace UnityEngine
 		public static Color color { get; set; }
 	}
 
-	public class Sprite : Object
-	{
-		public Rect rect = new Rect(0, 0, 100, 100);
-	}
+	public class Sprite : Object { }
 
 	public class TextAsset : Object
 	{
@@ -170,15 +156,9 @@ namespace UnityEngine
 				return s_Data;
 			}
 		}
-		static void Set(string key, string value) { Data[key] = value; Save(); }
-		internal static void Reload() => s_Path = null;
-		public static bool HasKey(string key) => Data.ContainsKey(key);
-		public static void DeleteKey(string key) { Data.Remove(key); Save(); }
-		public static void Save() { var d = Data; File.WriteAllText(s_Path, JsonSerializer.Serialize(d)); }
+		static void Set(string key, string value) { Data[key] = value; File.WriteAllText(s_Path, JsonSerializer.Serialize(s_Data)); }
 		public static string GetString(string key, string defaultValue = "") => Data.TryGetValue(key, out var v) ? v : defaultValue;
 		public static int GetInt(string key, int defaultValue = 0) => Data.TryGetValue(key, out var v) && int.TryParse(v, NumberStyles.Integer, CultureInfo.InvariantCulture, out var i) ? i : defaultValue;
-		public static float GetFloat(string key, float defaultValue = 0) => Data.TryGetValue(key, out var v) && float.TryParse(v, NumberStyles.Float, CultureInfo.InvariantCulture, out var f) ? f : defaultValue;
-		public static void SetFloat(string key, float value) => Set(key, value.ToString("R", CultureInfo.InvariantCulture));
 		public static void SetString(string key, string value) => Set(key, value);
 		public static void SetInt(string key, int value) => Set(key, value.ToString(CultureInfo.InvariantCulture));
 	}

@@ -10,15 +10,13 @@ namespace UnityEngine
 {
 	public static class JsonUtility
 	{
-		public static string ToJson(object obj, bool prettyPrint = false)
+		public static string ToJson(object obj)
 		{
 			var sb = new StringBuilder();
 			Write(sb, obj);
-			return prettyPrint ? JsonSerializer.Serialize(JsonDocument.Parse(sb.ToString()).RootElement, new JsonSerializerOptions { WriteIndented = true }) : sb.ToString();
+			return sb.ToString();
 		}
-		public static T FromJson<T>(string json) => (T)FromJson(json, typeof(T));
-		public static object FromJson(string json, Type type) => Read(type, JsonDocument.Parse(json).RootElement);
-		public static void FromJsonOverwrite(string json, object objectToOverwrite) => ReadInto(objectToOverwrite, JsonDocument.Parse(json).RootElement);
+		public static T FromJson<T>(string json) => (T)Read(typeof(T), JsonDocument.Parse(json).RootElement);
 
 		static void Write(StringBuilder sb, object v)
 		{
@@ -28,8 +26,6 @@ namespace UnityEngine
 				case string s: sb.Append(JsonSerializer.Serialize(s)); break;
 				case bool b: sb.Append(b ? "true" : "false"); break;
 				case Enum _: sb.Append(Convert.ToInt64(v)); break;
-				case float f: sb.Append(f.ToString("R", CultureInfo.InvariantCulture)); break;
-				case double d: sb.Append(d.ToString("R", CultureInfo.InvariantCulture)); break;
 				case IConvertible c when v.GetType().IsPrimitive: sb.Append(c.ToString(CultureInfo.InvariantCulture)); break;
 				case IList l:
 					sb.Append('[');
@@ -60,13 +56,9 @@ namespace UnityEngine
 			if (t.IsPrimitive) return e.TryGetInt64(out var l) ? Convert.ChangeType(l, t) : Convert.ChangeType(e.GetDouble(), t);
 			if (Scene.ElementType(t) is Type et) return Scene.MakeList(t, et, e.EnumerateArray().Select(x => Read(et, x)).ToList());
 			var o = Activator.CreateInstance(t, true);
-			ReadInto(o, e);
-			return o;
-		}
-		static void ReadInto(object o, JsonElement e)
-		{
-			foreach (var f in Scene.Fields(o.GetType()))
+			foreach (var f in Scene.Fields(t))
 				if (e.TryGetProperty(f.Name, out var v)) f.SetValue(o, Read(f.FieldType, v));
+			return o;
 		}
 	}
 }

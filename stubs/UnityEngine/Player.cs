@@ -46,10 +46,9 @@ namespace UnityEngine
 						if (go == null) break;
 						var text = pt.Length > 1 ? pt[1] : "";
 						if (go.GetComponent<Text>() is Text t) t.text = text;
-						else if (go.GetComponent<TMPro.TMP_Text>() is TMPro.TMP_Text tmp) tmp.text = text;
 						else Console.WriteLine("no text at " + pt[0]);
 						break;
-					case "key": Input.s_Next.Add(Enum.Parse<KeyCode>(arg, true)); Frame(); break;
+					case "key": Input.s_Down.Add(Enum.Parse<KeyCode>(arg, true)); Frame(); break;
 					case "pause":
 						Send("OnApplicationPause", true);
 						System.Threading.Thread.Sleep((int)(Num(arg) * 1000));
@@ -71,10 +70,10 @@ namespace UnityEngine
 			if (go == null) Console.WriteLine("not found: " + path);
 			return go;
 		}
+		static bool Live(MonoBehaviour b) => !b.m_Dead && b.m_Awake && b.isActiveAndEnabled && b.gameObject.InScene;
 		static void Send(string message, params object[] args)
 		{
-			foreach (var b in Scene.s_Behaviours.ToArray())
-				if (!b.m_Dead && b.m_Awake && b.isActiveAndEnabled && b.gameObject.InScene) Scene.Call(b, message, args);
+			foreach (var b in Scene.s_Behaviours.ToArray()) if (Live(b)) Scene.Call(b, message, args);
 		}
 		static void Quit() => Send("OnApplicationQuit");
 
@@ -85,7 +84,7 @@ namespace UnityEngine
 			if (go == null) return;
 			if (!go.activeInHierarchy) { Console.WriteLine("refused: " + path + " is inactive"); return; }
 			if (go.GetComponent<Selectable>() is Selectable s && !s.interactable) { Console.WriteLine("refused: " + path + " is not interactable"); return; }
-			var e = new PointerEventData { position = go.transform.position, pressPosition = go.transform.position };
+			var e = new PointerEventData();
 			bool On(object h) => !(h is Behaviour b) || b.isActiveAndEnabled;
 			foreach (var h in go.GetComponents<IPointerDownHandler>().Where(On)) h.OnPointerDown(e);
 			foreach (var h in go.GetComponents<IPointerUpHandler>().Where(On)) h.OnPointerUp(e);
@@ -111,24 +110,20 @@ namespace UnityEngine
 				if (t.gameObject.m_Active) Print(t.gameObject, depth + 1);
 		}
 
-		// One frame: Start for new behaviours, Update, coroutines, FixedUpdate, LateUpdate, then the frame's destroys.
+		// One frame: Start for new behaviours, Update, coroutines, FixedUpdate, then the frame's destroys.
 		public static void Frame()
 		{
 			Time.frameCount++;
-			Input.s_Down = Input.s_Next;
-			Input.s_Next = new System.Collections.Generic.HashSet<KeyCode>();
 			var all = Scene.s_Behaviours.ToArray();
-			bool Live(MonoBehaviour b) => !b.m_Dead && b.m_Awake && b.isActiveAndEnabled && b.gameObject.InScene;
 			foreach (var b in all)
 				if (!b.m_Started && Live(b))
 				{
 					b.m_Started = true;
-					if (Scene.Call(b, "Start") is System.Collections.IEnumerator e) b.StartCoroutine(e);
+					Scene.Call(b, "Start");
 				}
 			foreach (var b in all) if (b.m_Started && Live(b)) Scene.Call(b, "Update");
 			Scene.StepCoroutines();
 			foreach (var b in all) if (b.m_Started && Live(b)) Scene.Call(b, "FixedUpdate");
-			foreach (var b in all) if (b.m_Started && Live(b)) Scene.Call(b, "LateUpdate");
 			Scene.EndFrame();
 			Input.s_Down.Clear();
 		}
@@ -141,22 +136,14 @@ namespace UnityEngine
 		// Tests' fresh start.
 		public static void Reset()
 		{
-			foreach (var g in Scene.s_Objects.Where(g => g.InScene).ToArray())
-			{
-				foreach (var c in g.m_Components) c.m_Dead = true;
-				g.m_Dead = true;
-			}
+			foreach (var g in Scene.Live) Scene.DestroyNow(g);
 			Scene.s_Coroutines.Clear();
 			Scene.s_Doomed.Clear();
 			Scene.Compact();
 			Time.frameCount = 0;
 			Random.InitState(12345);
-			Input.s_Next.Clear();
 			Input.s_Down.Clear();
-			var dir = Path.Combine(Path.GetTempPath(), "game-" + Guid.NewGuid().ToString("N"));
-			Directory.CreateDirectory(dir);
-			Environment.SetEnvironmentVariable("GAME_DATA_PATH", dir);
-			PlayerPrefs.Reload();
+			Environment.SetEnvironmentVariable("GAME_DATA_PATH", Path.Combine(Path.GetTempPath(), "game-" + Guid.NewGuid().ToString("N")));
 			EasyTouch.Clear();
 			Resetting?.Invoke();
 		}

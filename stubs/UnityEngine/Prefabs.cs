@@ -12,7 +12,6 @@ namespace UnityEngine
 	{
 		static readonly Dictionary<string, Object> s_Cache = new Dictionary<string, Object>();
 		static readonly Dictionary<string, Type> s_Types = new Dictionary<string, Type>();
-		static readonly HashSet<(Component, string)> s_Nulls = new HashSet<(Component, string)>();
 
 		public static T Load<T>(string path) where T : Object => Load(path) as T;
 		public static Object Load(string path)
@@ -22,14 +21,10 @@ namespace UnityEngine
 			if (File.Exists(f + ".json"))
 			{
 				Scene.s_Loading++;
-				try
-				{
-					var go = Node(JsonDocument.Parse(File.ReadAllText(f + ".json")).RootElement, null, Path.GetFileName(path));
-					o = go;
-				}
+				try { o = Node(JsonDocument.Parse(File.ReadAllText(f + ".json")).RootElement, null, Path.GetFileName(path)); }
 				finally { Scene.s_Loading--; }
 			}
-			else if (new[] { ".txt", ".csv", ".bytes" }.Select(e => f + e).FirstOrDefault(File.Exists) is string file)
+			else if (new[] { ".txt", ".csv" }.Select(e => f + e).FirstOrDefault(File.Exists) is string file)
 				o = new TextAsset(File.ReadAllText(file)) { name = Path.GetFileName(path) };
 			if (!(o is null)) s_Cache[path] = o;
 			return o;
@@ -43,10 +38,7 @@ namespace UnityEngine
 			if (go is null)
 			{
 				var b = n.TryGetProperty("prefab", out v) ? (GameObject)Load(v.GetString()) ?? throw new FileNotFoundException("no prefab " + v.GetString()) : null;
-				go = b is null ? new GameObject() : Object.Instantiate(b);
-				if (!(b is null))
-					foreach (var (x, y) in b.GetComponentsInChildren<Component>(true).Zip(go.GetComponentsInChildren<Component>(true)))
-						foreach (var k in s_Nulls.Where(k => k.Item1 == x).ToArray()) s_Nulls.Add((y, k.Item2));
+				go = b is null ? new GameObject(name) : Object.Instantiate(b);
 				go.name = name;
 				if (!(parent is null)) go.transform.SetParent(parent, false);
 			}
@@ -67,13 +59,8 @@ namespace UnityEngine
 
 		static void Set(Component comp, string name, JsonElement v)
 		{
-			FieldInfo f = null;
-			for (var t = comp.GetType(); t != null && f == null; t = t.BaseType)
-				f = t.GetField(name, BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-			var p = f == null ? comp.GetType().GetProperty(name) : null;
-			var value = Value(f?.FieldType ?? p?.PropertyType ?? throw new MissingMemberException(comp.GetType().Name, name), v, comp.gameObject, name);
-			if (f != null) f.SetValue(comp, value); else p.SetValue(comp, value);
-			if (v.ValueKind == JsonValueKind.Null) s_Nulls.Add((comp, name));
+			var f = Scene.Fields(comp.GetType()).FirstOrDefault(x => x.Name == name) ?? throw new MissingMemberException(comp.GetType().Name, name);
+			f.SetValue(comp, Value(f.FieldType, v, comp.gameObject, name));
 		}
 
 		static bool IsRef(Type t) => t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t);
@@ -93,32 +80,21 @@ namespace UnityEngine
 				foreach (var x in v.EnumerateArray()) fs[i++].SetValue(s, Convert.ChangeType(x.GetDouble(), fs[i - 1].FieldType));
 				return s;
 			}
-			if (t == typeof(Sprite) && v.ValueKind == JsonValueKind.String) return new Sprite { name = v.GetString() };
 			return JsonUtility.Read(t, v);
 		}
 
-		// Unity-serialized fields the file left null (not set to null): a game component up the hierarchy, else a child named after the field.
+		// Unity-serialized GameObject or component fields left null: a new child named after the field, with that component, filled the same way.
 		static void Fill(GameObject go)
 		{
 			foreach (var c in go.m_Components.ToArray())
 				foreach (var f in Scene.Fields(c.GetType()))
-				{
-					var t = f.FieldType;
-					if (IsStub(f.DeclaringType) || s_Nulls.Contains((c, f.Name)) || !(f.GetValue(c) is var cur)) continue;
-					if (cur is null && t == typeof(string)) f.SetValue(c, "");
-					else if (cur is null && Scene.ElementType(t) is Type et) f.SetValue(c, Scene.MakeList(t, et, new List<object>()));
-					else if (IsRef(t) && (Object)cur == null)
+					if (!IsStub(f.DeclaringType) && IsRef(f.FieldType) && (Object)f.GetValue(c) == null)
 					{
-						Component up = null;
-						for (var p = go.transform; up == null && !(p is null) && t != typeof(GameObject) && !IsStub(t); p = p.m_Parent) up = p.gameObject.GetComponent(t);
-						if (up != null) { f.SetValue(c, up); continue; }
-						if (t.IsAbstract) continue;
-						var child = go.transform.Find(f.Name)?.gameObject;
-						if (child is null) { child = new GameObject(f.Name); child.transform.SetParent(go.transform, false); }
-						f.SetValue(c, Pick(child, t));
+						var child = new GameObject(f.Name);
+						child.transform.SetParent(go.transform, false);
+						f.SetValue(c, Pick(child, f.FieldType));
 						Fill(child);
 					}
-				}
 		}
 		static bool IsStub(Type t) => t.Namespace != null && (t.Namespace.StartsWith("UnityEngine") || t.Namespace == "TMPro");
 

@@ -13,39 +13,31 @@ namespace UnityEngine
 		internal static readonly List<GameObject> s_Objects = new List<GameObject>();
 		internal static readonly List<MonoBehaviour> s_Behaviours = new List<MonoBehaviour>();
 		internal static readonly List<Coroutine> s_Coroutines = new List<Coroutine>();
-		internal static readonly List<(Object obj, float time)> s_Doomed = new List<(Object, float)>();
+		internal static readonly List<Object> s_Doomed = new List<Object>();
 		static readonly Dictionary<(Type, string, int), MethodInfo> s_Methods = new Dictionary<(Type, string, int), MethodInfo>();
 		static readonly Dictionary<Type, FieldInfo[]> s_Fields = new Dictionary<Type, FieldInfo[]>();
 		const BindingFlags All = BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 
 		internal static IEnumerable<GameObject> Live => s_Objects.Where(g => g.InScene).ToArray();
 
-		internal static MethodInfo Method(Type t, string name, int args)
-		{
-			if (!s_Methods.TryGetValue((t, name, args), out var m))
-			{
-				for (var x = t; x != null && m == null; x = x.BaseType)
-					m = x.GetMethods(All).FirstOrDefault(i => i.Name == name && i.GetParameters().Length == args);
-				s_Methods[(t, name, args)] = m;
-			}
-			return m;
-		}
-
 		// Calls a message method (any visibility); its exception is logged, as Unity does.
 		internal static object Call(object target, string name, params object[] args)
 		{
-			var m = Method(target.GetType(), name, args.Length);
+			var key = (target.GetType(), name, args.Length);
+			if (!s_Methods.TryGetValue(key, out var m))
+			{
+				for (var x = key.Item1; x != null && m == null; x = x.BaseType)
+					m = x.GetMethods(All).FirstOrDefault(i => i.Name == name && i.GetParameters().Length == args.Length);
+				s_Methods[key] = m;
+			}
 			try { return m?.Invoke(target, args); }
 			catch (TargetInvocationException e) { Debug.LogException(e.InnerException); return null; }
 		}
 
-		// Awake once the behaviour is active in the scene; OnEnable/OnDisable as its state flips.
+		// Awake once the behaviour is active in the scene.
 		internal static void Wake(MonoBehaviour b, bool active)
 		{
-			if (b.m_Dead) return;
-			if (active && !b.m_Awake) { b.m_Awake = true; Call(b, "Awake"); }
-			bool on = active && b.enabled && !b.m_Dead;
-			if (on != b.m_OnEnabled) { b.m_OnEnabled = on; Call(b, on ? "OnEnable" : "OnDisable"); }
+			if (active && !b.m_Awake && !b.m_Dead) { b.m_Awake = true; Call(b, "Awake"); }
 		}
 		internal static void Refresh(GameObject go)
 		{
@@ -85,16 +77,13 @@ namespace UnityEngine
 		// Instantiate: clones the hierarchy, then copies serialized fields, pointing references inside it at the clones.
 		internal static Object Clone(Object original, Transform parent, bool worldPositionStays)
 		{
-			if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
-			if (!(original is GameObject) && !(original is Component)) return (Object)original.GetType().GetMethod("MemberwiseClone", All).Invoke(original, null);
 			var src = original as GameObject ?? ((Component)original).gameObject;
 			var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
 			var go = CloneTree(src, map);
-			foreach (var kv in map.ToArray()) if (kv.Key is Component c) CopyFields(c, kv.Value, map);
+			foreach (var kv in map) if (kv.Key is Component c) CopyFields(c, kv.Value, map);
 			go.name = src.name + "(Clone)";
-			var t = go.transform;
-			t.localPosition = parent is null || worldPositionStays ? src.transform.position : src.transform.localPosition;
-			if (!(parent is null)) { t.Attach(parent); if (worldPositionStays) t.position = src.transform.position; }
+			go.transform.Attach(parent);
+			if (parent is null || worldPositionStays) go.transform.position = src.transform.position;
 			Refresh(go);
 			return (Object)map[original];
 		}
@@ -132,25 +121,15 @@ namespace UnityEngine
 			if (o is GameObject go)
 			{
 				foreach (var t in go.transform.m_Children.ToArray()) DestroyNow(t.gameObject);
-				foreach (var c in go.m_Components.ToArray()) Kill(c);
+				foreach (var c in go.m_Components) c.m_Dead = true;
 				go.transform.Attach(null);
 			}
-			else if (o is Component c && !(c is Transform)) { Kill(c); c.gameObject.m_Components.Remove(c); }
 			o.m_Dead = true;
-		}
-		static void Kill(Component c)
-		{
-			if (c is MonoBehaviour b)
-			{
-				if (b.m_OnEnabled) { b.m_OnEnabled = false; Call(b, "OnDisable"); }
-				if (b.m_Awake) Call(b, "OnDestroy");
-			}
-			c.m_Dead = true;
 		}
 		internal static void EndFrame()
 		{
-			foreach (var d in s_Doomed.ToArray())
-				if (d.time <= Time.time + 1e-4f) { s_Doomed.Remove(d); DestroyNow(d.obj); }
+			s_Doomed.ForEach(DestroyNow);
+			s_Doomed.Clear();
 			Compact();
 		}
 		internal static void Compact()
@@ -160,22 +139,11 @@ namespace UnityEngine
 			s_Coroutines.RemoveAll(c => c.m_Done);
 		}
 
-		// Runs a coroutine to its next yield: null waits a frame, WaitForSeconds game time, an IEnumerator or Coroutine its end.
+		// Runs a coroutine to its next yield: null waits a frame, WaitForSeconds that much game time.
 		internal static void Step(Coroutine c)
 		{
-			while (c.m_Stack.Count > 0)
-			{
-				var e = c.m_Stack.Peek();
-				if (!e.MoveNext()) { c.m_Stack.Pop(); continue; }
-				switch (e.Current)
-				{
-					case WaitForSeconds w: c.m_Until = Time.time + w.m_Seconds; return;
-					case IEnumerator n: c.m_Stack.Push(n); continue;
-					case Coroutine w: c.m_Wait = w; return;
-					default: return;
-				}
-			}
-			c.m_Done = true;
+			if (!c.m_Routine.MoveNext()) c.m_Done = true;
+			else if (c.m_Routine.Current is WaitForSeconds w) c.m_Until = Time.time + w.m_Seconds;
 		}
 		internal static void StepCoroutines()
 		{
@@ -183,8 +151,7 @@ namespace UnityEngine
 			{
 				if (c.m_Done) continue;
 				if (c.m_Owner.m_Dead || !c.m_Owner.gameObject.activeInHierarchy) { c.m_Done = true; continue; }
-				if (c.m_Frame == Time.frameCount || Time.time + 1e-4f < c.m_Until || (c.m_Wait != null && !c.m_Wait.m_Done)) continue;
-				c.m_Wait = null;
+				if (c.m_Frame == Time.frameCount || Time.time + 1e-4f < c.m_Until) continue;
 				try { Step(c); }
 				catch (Exception e) { c.m_Done = true; Debug.LogException(e); }
 			}

@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using System.Linq;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
@@ -26,7 +25,6 @@ namespace UnityEngine.Events
 	{
 		readonly List<TAction> m_Calls = new List<TAction>();
 		public void AddListener(TAction call) => m_Calls.Add(call);
-		public void RemoveListener(TAction call) => m_Calls.Remove(call);
 		public void RemoveAllListeners() => m_Calls.Clear();
 		protected TAction[] Calls => m_Calls.ToArray();
 	}
@@ -44,14 +42,10 @@ namespace UnityEngine.Events
 
 namespace UnityEngine.EventSystems
 {
-	public interface IEventSystemHandler { }
-	public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
-	public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
-	public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
-	public class PointerEventData
-	{
-		public Vector2 position, pressPosition;
-	}
+	public interface IPointerDownHandler { void OnPointerDown(PointerEventData eventData); }
+	public interface IPointerUpHandler { void OnPointerUp(PointerEventData eventData); }
+	public interface IPointerClickHandler { void OnPointerClick(PointerEventData eventData); }
+	public class PointerEventData { }
 	public class UIBehaviour : MonoBehaviour { }
 }
 
@@ -64,29 +58,28 @@ namespace UnityEngine.UI
 		public RectTransform rectTransform => (RectTransform)transform;
 		internal override string Describe() => enabled ? Info() : null;
 		internal virtual string Info() => null;
-		internal static string Quote(string s) => " \"" + (s ?? "").Replace("\n", "\\n") + "\"";
 	}
-	public class MaskableGraphic : Graphic { }
 
-	public class Image : MaskableGraphic
+	public class Image : Graphic
 	{
-		public enum Type { Simple, Sliced, Tiled, Filled }
 		[SerializeField] Sprite m_Sprite;
 		[SerializeField] float m_FillAmount = 1;
-		public Type type;
 		public Sprite sprite { get => m_Sprite; set => m_Sprite = value; }
 		public float fillAmount { get => m_FillAmount; set => m_FillAmount = Mathf.Clamp01(value); }
-		public void SetNativeSize() { if (sprite) rectTransform.sizeDelta = sprite.rect.size; }
+		// A stand-in sprite is 100×100.
+		public void SetNativeSize() { if (sprite) rectTransform.sizeDelta = new Vector2(100, 100); }
 		internal override string Info() =>
-			(type == Type.Filled || fillAmount < 1 ? " fill=" + fillAmount.ToString("0.##", CultureInfo.InvariantCulture) : "") + (sprite ? " sprite=" + sprite.name : "");
+			(fillAmount < 1 ? " fill=" + fillAmount.ToString("0.##", CultureInfo.InvariantCulture) : "") + (sprite ? " sprite=" + sprite.name : "");
 	}
 
-	public class Text : MaskableGraphic
+	// The stand-in's own base of Text and TextMeshProUGUI: the text that `type` sets and `show` prints.
+	public class TextGraphic : Graphic
 	{
 		[SerializeField] string m_Text = "";
-		public virtual string text { get => m_Text; set => m_Text = value; }
-		internal override string Info() => Quote(text);
+		public string text { get => m_Text; set => m_Text = value; }
+		internal override string Info() => " \"" + (m_Text ?? "").Replace("\n", "\\n") + "\"";
 	}
+	public class Text : TextGraphic { }
 
 	public class Selectable : UIBehaviour
 	{
@@ -100,26 +93,18 @@ namespace UnityEngine.UI
 		[Serializable] public class ButtonClickedEvent : UnityEvent { }
 		[SerializeField] ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
 		public ButtonClickedEvent onClick { get => m_OnClick; set => m_OnClick = value; }
-		public void OnPointerClick(PointerEventData eventData) { if (isActiveAndEnabled && interactable) onClick.Invoke(); }
+		public void OnPointerClick(PointerEventData eventData) => onClick.Invoke();
 	}
 
-	public class ToggleGroup : UIBehaviour
-	{
-		public bool allowSwitchOff;
-	}
+	public class ToggleGroup : UIBehaviour { }
 
-	// A toggle belongs to its `group`, or to a ToggleGroup on its parent; turning one on turns its group's siblings off.
+	// Toggles under a ToggleGroup: turning one on turns its siblings off, and a click does not turn it off.
 	public class Toggle : Selectable, IPointerClickHandler
 	{
 		[Serializable] public class ToggleEvent : UnityEvent<bool> { }
 		[SerializeField] bool m_IsOn;
-		[SerializeField] ToggleGroup m_Group;
 		public ToggleEvent onValueChanged = new ToggleEvent();
-		public ToggleGroup group
-		{
-			get => m_Group ? m_Group : transform.parent ? transform.parent.GetComponent<ToggleGroup>() : null;
-			set => m_Group = value;
-		}
+		bool Grouped => transform.parent && transform.parent.GetComponent<ToggleGroup>();
 		public bool isOn
 		{
 			get => m_IsOn;
@@ -127,12 +112,13 @@ namespace UnityEngine.UI
 			{
 				if (m_IsOn == value) return;
 				m_IsOn = value;
-				if (value && group && transform.parent)
-					foreach (var t in transform.parent.GetComponentsInChildren<Toggle>(true).Where(t => t != this && t.group == group)) t.isOn = false;
+				if (value && Grouped)
+					foreach (var t in transform.parent.m_Children.ToArray())
+						if (t.GetComponent<Toggle>() is Toggle o && o != this) o.isOn = false;
 				onValueChanged.Invoke(value);
 			}
 		}
-		public void OnPointerClick(PointerEventData eventData) { if (isActiveAndEnabled && interactable) isOn = !isOn || (group && !group.allowSwitchOff); }
+		public void OnPointerClick(PointerEventData eventData) => isOn = !isOn || Grouped;
 		internal override string Describe() => base.Describe() + " isOn=" + (isOn ? "true" : "false");
 	}
 
@@ -141,11 +127,5 @@ namespace UnityEngine.UI
 
 namespace TMPro
 {
-	public class TMP_Text : UnityEngine.UI.MaskableGraphic
-	{
-		[UnityEngine.SerializeField] string m_text = "";
-		public virtual string text { get => m_text; set => m_text = value; }
-		internal override string Info() => Quote(text);
-	}
-	public class TextMeshProUGUI : TMP_Text { }
+	public class TextMeshProUGUI : UnityEngine.UI.TextGraphic { }
 }
