@@ -93,9 +93,8 @@ namespace SydaTia.Game
                 }
                 else if (item.type == AchievementType.UnlockFood)
                 {
-                    // This always starts at 0 whatever the shop state. These achievements complete
-                    // only through OnFoodUnlocked for that food.
-                    item.curValue = 0;
+                    // Read from the shop, so a food bought in an earlier run stays finished.
+                    item.curValue = m_ShopData.IsFoodBought(int.Parse(item.targetId)) ? 1 : 0;
                     m_UnlockFoodAchievementList.Add(item);
                 }
                 else if (item.type == AchievementType.UnlockAllKnife)
@@ -314,7 +313,7 @@ namespace SydaTia.Game
 
         /// <summary>
         /// Unlocking the food completes its achievement at once, whatever finishValue is. curValue
-        /// is not updated, so it stays at 0.
+        /// is not updated here; the next start reads it from the shop.
         /// </summary>
         private void CheckUnlockFoodAchievement(int foodId)
         {

@@ -743,7 +743,7 @@ public class MainGamePanel : AbstractPanel, IInputObserver
 		if (isShowSuccess && isRewardSuccess)
 		{
 			// The speed boost starts before the confirm panel opens. The value and critic boosts
-			// start after it. The achievement is counted only from the panel's confirm callback.
+			// start after it. The achievement is counted only from the panel's close callback.
 			TSingleton<BoostSpeedMgr>.S.InitBoost();
 			TMonoSingleton<UIMgr>.S.OpenTopPanel(UIID.ConfirmPanel, null,
 				new ConfirmPanelData("", "effect_active_knifespeed", TDLanguageTable.Get("effect_active_knifespeed_title"), 

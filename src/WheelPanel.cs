@@ -41,6 +41,7 @@ namespace SydaTia.Game
             if (m_DayCheckHelper.newDay)
             {
                 m_Controller.AdCount = 5;
+                PlayerPrefs.SetInt("adwheelcount", 5);
             }
             else
             {

@@ -87,8 +87,8 @@ public class AchievementTests
 		Assert.Equal(2, Get(6).curValue);
 		Assert.Equal(2, Get(9).curValue);
 		Assert.Equal(4, Get(16).curValue);
-		Assert.Equal(0, Get(13).curValue);
-		Assert.False(Get(13).isDone);
+		Assert.Equal(1, Get(13).curValue);
+		Assert.True(Get(13).isDone);
 		Assert.Equal(1, Get(18).curValue);
 		Assert.True(Get(18).isDone);
 		Assert.Equal(5000, Get(25).curValue);

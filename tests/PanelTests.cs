@@ -78,6 +78,9 @@ public class PanelTests
 		Game.Do("click LuckySpinPanel/m_CloseBtn", "wait 1", "click MainGamePanel/m_WheelBtn");
 		Assert.Equal("Free 5/5", Game.Text(Wheel + "m_AdWheelBtnText"));
 		Assert.True(Get<Button>(Wheel + "m_AdWheelBtn").interactable);
+		Game.Restart();
+		Game.Do("click MainGamePanel/m_WheelBtn");
+		Assert.Equal("Free 5/5", Game.Text(Wheel + "m_AdWheelBtnText"));
 	}
 
 	[Fact]
