@@ -383,6 +383,16 @@ namespace SydaTia.Game
             return null;
         }
 
+        public void OnTableUnlocked()
+        {
+            CheckUnlockAllTableAchievement();
+        }
+
+        private void CheckUnlockAllTableAchievement()
+        {
+            CheckAchievement(m_UnlockAllTableAchievementList, m_ShopData.GetUnlockedTableCount());
+        }
+
         /// <summary>
         /// Nothing is incremented here. The caller must update totalGetCoinNum before calling.
         /// </summary>

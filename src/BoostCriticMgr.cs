@@ -60,9 +60,9 @@ namespace SydaTia.Game
             string startTimeStr = PlayerPrefs.GetString(m_BoostStartTimeKey, "");
             if (startTimeStr != "")
             {
-                // The string was written with DateTime.ToString in the current culture, and Parse
-                // reads it back with the current culture.
-                m_BoostStartTime = DateTime.Parse(startTimeStr);
+                // The string is written and read back in the invariant culture, so a change of
+                // device language between runs reads the same time.
+                m_BoostStartTime = DateTime.Parse(startTimeStr, System.Globalization.CultureInfo.InvariantCulture);
                 int offlineSeconds = (int)(DateTime.Now - m_BoostStartTime).TotalSeconds;
                 Log.i("init left time is: " + m_LeftTime);
                 // Example (90 s boost): a boost started 30 s before launch resumes with 60 s left
@@ -91,7 +91,7 @@ namespace SydaTia.Game
             }
             m_CurTickCount = 0;
             m_LeftTime = m_BoostTime;
-            PlayerPrefs.SetString(m_BoostStartTimeKey, DateTime.Now.ToString());
+            PlayerPrefs.SetString(m_BoostStartTimeKey, DateTime.Now.ToString(System.Globalization.CultureInfo.InvariantCulture));
             StartBoost();
         }
 

@@ -132,6 +132,8 @@ namespace SydaTia.Game
 		}
 		public void Release()
         {
+			TSingleton<EventSystem>.S.UnRegister(EventID.OnKnifeSpeedLevelUp, HandleEvent);
+			TSingleton<EventSystem>.S.UnRegister(EventID.OnFoodValueLevelUp, HandleEvent);
         }
 
         public void Reset()

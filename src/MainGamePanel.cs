@@ -292,6 +292,8 @@ public class MainGamePanel : AbstractPanel, IInputObserver
 		TSingleton<EventSystem>.S.UnRegister(EventID.OnMainGameBtnPointDown, HandleEvent);
 		TSingleton<EventSystem>.S.UnRegister(EventID.OnMainGameBtnPointUp, HandleEvent);
 		TSingleton<EventSystem>.S.UnRegister(EventID.OnFlyBoxDestroyed, HandleEvent);
+		
+		TSingleton<EventSystem>.S.UnRegister(EventID.OnCutObj, HandleEvent);
 	}
 
 	/// <summary>

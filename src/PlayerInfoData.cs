@@ -113,7 +113,7 @@ namespace SydaTia.Game
             {
                 diamondCount = 0;
             }
-            else
+            else if (delta > 0)
             {
                 totalGetDiamond += delta;
             }

@@ -167,6 +167,7 @@ namespace SydaTia.Game
             if (m_ItemType == ShopItemType.Board)
             {
                 TSingleton<GameDataMgr>.S.GetShopData().OnBoardBought(m_ItemId);
+				TSingleton<AchievementMgr>.S.OnTableUnlocked();
             }
             else if (m_ItemType == ShopItemType.Food)
             {

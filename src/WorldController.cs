@@ -56,6 +56,7 @@ namespace SydaTia.Game
         public void Release()
         {
             UnregisterEvents();
+            TSingleton<InputMgr>.S.RemoveTouchObserver(this);
         }
         public void Reset()
         {
@@ -109,8 +110,13 @@ namespace SydaTia.Game
                     switch (itemType)
                     {
                         case ShopItemType.Food:
-                            GameObject.Destroy(m_NextCutObj);
-                            LoadNextCutObj();
+                            // During the slide the waiting food is the current one; the food
+                            // loaded when the slide ends is already the new selection.
+                            if (m_NextCutObj != m_CurCutObj)
+                            {
+                                GameObject.Destroy(m_NextCutObj);
+                                LoadNextCutObj();
+                            }
                             break;
                         default:
                             break;

@@ -22,6 +22,10 @@ public class ShopTests
 		Assert.NotNull(Game.Find(Board + "3001/m_BoughtObj"));
 		Assert.NotNull(Game.Find("GameplayMgr/EntityRoot/Board3002(Clone)"));
 		Assert.Null(Game.Find("GameplayMgr/EntityRoot/Board3001(Clone)"));
+		Game.PlayerData.OnUpgradePrestigeLevel(1);
+		Game.PlayerData.AddCoinNum(2000);
+		Game.Do("click " + Board + "3003/m_BuyObj/m_BuyBtn");
+		Assert.True(TSingleton<AchievementMgr>.S.GetAchievementData(22).isDone);
 
 		Game.Do("click ShopPanel/m_ToggleKnife", "click " + Knife + "2007/m_ItemIcon");
 		Assert.NotNull(Game.Find(Knife + "2001/m_BoughtObj"));
@@ -51,6 +55,7 @@ public class ShopTests
 		Game.PlayerData.AddDiamondNum(1);
 		Game.Do("click " + Food + "1004/m_BuyObj/m_BuyBtn");
 		Assert.Equal(0, Game.PlayerData.GetDiamondNum());
+		Assert.Equal(40, Game.PlayerData.totalGetDiamond);
 		Assert.Equal(1004, Shop.curSelectedFoodId);
 
 		AdsMgrExtend.AdsAvailable = false;

@@ -47,11 +47,13 @@ public class WorldTests
 		TSingleton<EventSystem>.S.Register(EventID.OnCutNextObj, (k, p) => next++);
 		GameObject cur = Food(false), waiting = Food(true);
 		for (int i = 0; i < 100 && Statics.allFoodCutCount == 0; i++) Game.Do("tap", "wait 0.5");
+		Game.Do("click MainGamePanel/m_ShopBtn", "click ShopPanel/m_FoodTab/1007/m_BoughtObj/m_UseBtn", "click ShopPanel/m_CloseBtn");
 		Game.Do("tap", "wait 0.5", "tap", "wait 1.5");
 		Assert.Equal((1, 1, 1), (next, Statics.allFoodCutCount, Statics.GetFoodCutData(1001).cutCount));
 		Assert.True(cur == null);
 		Assert.Equal(waiting, Food(false));
-		Assert.NotNull(Food(true));
+		Assert.Equal("Eggplant(Clone)", Food(true).name);
+		Assert.Equal(2, GameplayMgr.S.EntityRoot.GetComponentsInChildren<CutObjConfig>().Length);
 		for (int i = 0; i < 100 && Statics.allFoodCutCount == 1; i++) Game.Do("tap", "wait 0.5");
 		Assert.Equal((2, 2), (next, Statics.allFoodCutCount));
 	}

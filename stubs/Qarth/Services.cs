@@ -185,6 +185,11 @@ namespace Qarth
 			}
 		}
 
+		public void RemoveTouchObserver(IInputObserver observer)
+		{
+			m_Observers.Remove(observer);
+		}
+
 		private void Each(Action<IInputObserver> action)
 		{
 			foreach (var o in m_Observers.ToArray())
