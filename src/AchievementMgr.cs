@@ -342,13 +342,10 @@ namespace SydaTia.Game
             return null;
         }
 
-        /// <summary>
-        /// The argument is matched against knife targetIds.
-        /// </summary>
-        public void OnKnifeUnlocked(int unlockedFoodId)
+        public void OnKnifeUnlocked(int unlockedKnifeId)
         {
             CheckUnlockAllKnifeAchievement();
-            CheckUnlockKnifeAchievement(unlockedFoodId);
+            CheckUnlockKnifeAchievement(unlockedKnifeId);
         }
 
         private void CheckUnlockAllKnifeAchievement()
@@ -356,9 +353,9 @@ namespace SydaTia.Game
             CheckAchievement(m_UnlockAllKnifeAchievementList, m_ShopData.GetUnlockedKnifeCount());
         }
 
-        private void CheckUnlockKnifeAchievement(int foodId)
+        private void CheckUnlockKnifeAchievement(int knifeId)
         {
-            AchievementData data = GetUnlockKnifeAchievementData(foodId);
+            AchievementData data = GetUnlockKnifeAchievementData(knifeId);
             if (data != null)
             {
                 if (!data.isDone)
@@ -444,10 +441,10 @@ namespace SydaTia.Game
         /// </summary>
         public void OnUpgradePrestige()
         {
-            CheckUpgrdePrestigeAchievement();
+            CheckUpgradePrestigeAchievement();
         }
 
-        private void CheckUpgrdePrestigeAchievement()
+        private void CheckUpgradePrestigeAchievement()
         {
             CheckAchievement(m_ResetTimeAchievementList, m_PlayerInfoData.prestigeLevel);
         }

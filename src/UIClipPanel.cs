@@ -21,10 +21,10 @@ namespace SydaTia.Game
             // args must be a Transform with a RectTransform, then a float height, then a Vector3.
             // A wrong type makes the cast throw, and fewer than three entries go out of range.
             Transform image = (Transform)args[0];
-            float iamgeHeight = (float)args[1];
+            float imageHeight = (float)args[1];
             Vector3 pos = (Vector3)args[2];
             RectTransform imageRectTransform = image.GetComponent<RectTransform>();
-            m_ClipImage.ShowClip(imageRectTransform, iamgeHeight, pos);
+            m_ClipImage.ShowClip(imageRectTransform, imageHeight, pos);
         }
 
     }
