@@ -66,8 +66,7 @@ namespace SydaTia.Game
 				m_CanUpgrade = canUpgrade;
 				string spriteName = m_CanUpgrade ? "main_btn" : "main_unable_button";
 				m_View.BtnImage.sprite = TSingleton<SpriteLoader>.S.GetSpriteByName(spriteName);
-				var isShow = m_CanUpgrade ? true : false;
-				m_View.ArrowImage.gameObject.SetActive(isShow);
+				m_View.ArrowImage.gameObject.SetActive(m_CanUpgrade);
 			}
 			else
 			{

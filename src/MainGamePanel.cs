@@ -522,7 +522,7 @@ public class MainGamePanel : AbstractPanel, IInputObserver
 		// and remove it from TimeUpdateMgr before it is added again.
 		if (m_FlyBoxTimerObserver == null)
 		{
-			m_FlyBoxTimerObserver = new FlyBoxTimerObserver(Mathf.CeilToInt(30f));
+			m_FlyBoxTimerObserver = new FlyBoxTimerObserver(30);
 			m_FlyBoxTimerObserver.SetOnFinishAction(OnFlyBoxTimerReach);
 		}
 		else
@@ -597,7 +597,7 @@ public class MainGamePanel : AbstractPanel, IInputObserver
 		}
 		else
 		{
-			m_BoostSpeedTimeObserver = new BoostSpeedTimerObserver(Mathf.CeilToInt(40f));
+			m_BoostSpeedTimeObserver = new BoostSpeedTimerObserver(40);
 			m_BoostSpeedTimeObserver.SetOnFinishAction(OnBoostSpeedTimerReach);
 		}
 		
@@ -643,7 +643,7 @@ public class MainGamePanel : AbstractPanel, IInputObserver
 		}
 		else
 		{
-			m_BoostValueTimeObserver = new BoostValueTimerObserver(Mathf.CeilToInt(120f));
+			m_BoostValueTimeObserver = new BoostValueTimerObserver(120);
 			m_BoostValueTimeObserver.SetOnFinishAction(OnBoostValueTimerReach);
 		}
 
@@ -686,7 +686,7 @@ public class MainGamePanel : AbstractPanel, IInputObserver
 		}
 		else
 		{
-			m_BoostCriticTimeObserver = new BoostCriticTimerObserver(Mathf.CeilToInt(90f));
+			m_BoostCriticTimeObserver = new BoostCriticTimerObserver(90);
 			m_BoostCriticTimeObserver.SetOnFinishAction(OnBoostCriticTimerReach);
 		}
 			

@@ -276,8 +276,7 @@ namespace SydaTia.Game
 			m_CriticValueLevelDetail.text = GetPercentString(current, total);
 			m_CriticValueLevelBar.fillAmount = GetPercentAmount(current, total);
 
-			// offlineTimeLevel is truncated to an int for display.
-			current  = (int)playerData.offlineTimeLevel;
+			current = playerData.offlineTimeLevel;
 			total = 2000;
 			m_OfflineLevelDetail.text = GetPercentString(current, total);
 			m_OfflineLevelBar.fillAmount = GetPercentAmount(current, total);
