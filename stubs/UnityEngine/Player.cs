@@ -1,4 +1,4 @@
-// Stand-in for Unity's player: the frame loop and the console commands that play the game (DESIGN.md "The console host")
+// Stand-in for Unity's player: the frame loop and the console commands that play the game
 using System;
 using System.Globalization;
 using System.IO;
